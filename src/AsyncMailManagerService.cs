@@ -108,9 +108,9 @@ namespace ApptBrokerService
         {
             try
             {
-                // The pattern has no anchors, so an address passes if any part of it looks like
-                // one. A null address makes IsMatch throw, and that ends the whole send.
-                return Regex.IsMatch(email, @"\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*");
+                // The whole address, spaces around it aside, must match the pattern. A null address
+                // makes IsMatch throw, and that ends the whole send.
+                return Regex.IsMatch(email, @"^\s*\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*\s*$");
             }
             catch (Exception ex)
             {

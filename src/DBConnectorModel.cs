@@ -1,4 +1,6 @@
 using System;
+using System.Data.Common;
+using System.Text;
 
 namespace ApptBrokerService
 {
@@ -33,17 +35,19 @@ namespace ApptBrokerService
         #endregion
 
         /// <summary>
-        /// Values are inserted verbatim and joined with semicolons, e.g. DBServer "srv", DBName
-        /// "Appts", UID "svc" gives "Data
+        /// Values are joined with semicolons, and quoted where they hold a semicolon or quote, e.g.
+        /// DBServer "srv", DBName "Appts", UID "svc" gives "Data
         /// Source=srv;trusted_connection=...;database=Appts;UID=svc;PWD=...".
         /// </summary>
         public string GetConnectionString()
         {
-            return $"Data Source={DBServer};" +
-                   $"trusted_connection={TrustedConnection};" +
-                   $"database={DBName};" +
-                   $"UID={DBUsername};" +
-                   $"PWD={DBPassword}";
+            var builder = new StringBuilder();
+            DbConnectionStringBuilder.AppendKeyValuePair(builder, "Data Source", DBServer);
+            DbConnectionStringBuilder.AppendKeyValuePair(builder, "trusted_connection", TrustedConnection);
+            DbConnectionStringBuilder.AppendKeyValuePair(builder, "database", DBName);
+            DbConnectionStringBuilder.AppendKeyValuePair(builder, "UID", DBUsername);
+            DbConnectionStringBuilder.AppendKeyValuePair(builder, "PWD", DBPassword);
+            return builder.ToString();
         }
     }
 }

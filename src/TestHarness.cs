@@ -31,9 +31,10 @@ namespace ApptBrokerService
                 // Holds the window open so the output can be read before exit.
                 Console.ReadLine();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                // A startup exception also leaves the window open instead of closing at once.
+                // A startup exception is shown, and leaves the window open instead of closing at once.
+                Console.WriteLine(ex);
                 Console.ReadLine();
             }
         }

@@ -10,15 +10,16 @@ namespace ApptBrokerService.Tests
     public class MailAndResellerTests
     {
         /// <summary>
-        /// A mail to one valid and one invalid address with a file attachment, sent on its
+        /// A mail to one valid and two invalid addresses with a file attachment, sent on its
         /// ProcessingThread as its comment says.
         /// </summary>
         private static void SendMail(string attachment)
         {
             var mail = new AsyncMailManagerService
             {
-                // Every key of the connection string set: the stand-in opens the DBServer file alone.
-                DBConnector = new DBConnectorModel { DBServer = ConfigurationManager.AppSettings["DBServer"], DBName = "Appts", DBUsername = "svc", DBPassword = "secret", TrustedConnection = "no" },
+                // Every key of the connection string set, the password with a semicolon: the stand-in
+                // opens the DBServer file alone.
+                DBConnector = new DBConnectorModel { DBServer = ConfigurationManager.AppSettings["DBServer"], DBName = "Appts", DBUsername = "svc", DBPassword = "se;cret", TrustedConnection = "no" },
                 Subject = "Your appointment",
                 Body = "See you at 10",
                 FriendlyName = "Front Desk",
@@ -26,6 +27,7 @@ namespace ApptBrokerService.Tests
             };
             mail.Recipients.Add("ann@example.com");
             mail.Recipients.Add("not an address");
+            mail.Recipients.Add("bob@example.com Bob");
             mail.FileAttachments.Add(attachment);
             mail.ProcessingThread = new Thread(mail.SendMail);
             mail.ProcessingThread.Start();
@@ -44,6 +46,7 @@ namespace ApptBrokerService.Tests
                 string message = server.WaitForMessage();
                 Assert.Contains("RCPT TO:<ann@example.com>", message);
                 Assert.DoesNotContain("not an address", message);
+                Assert.DoesNotContain("bob@example.com", message);
                 Assert.Contains("Subject: Your appointment", message);
                 Assert.Contains("\"Front Desk\" <broker@example.com>", message);
                 Assert.Contains("filename=" + Path.GetFileName(attachment), message);
