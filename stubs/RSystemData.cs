@@ -21,7 +21,8 @@ namespace GalsaRel.LobbyCentral.AppServer.Remoting
         public SystemDataDS GetSystemData()
         {
             var builder = new DbConnectionStringBuilder { ConnectionString = PrimaryConnect };
-            using (var connection = new SqliteConnection($"Data Source={builder["Data Source"]}"))
+            var sqlite = new DbConnectionStringBuilder { { "Data Source", builder["Data Source"] } };
+            using (var connection = new SqliteConnection(sqlite.ConnectionString))
             using (var command = connection.CreateCommand())
             {
                 connection.Open();
